@@ -5,7 +5,6 @@ using System.IO;
 using System.Web.Script.Serialization;
 using System.Windows.Forms;
 using GSignatureApplication.Entity;
-using GSignatureApplication.Entity.Response;
 using GSignatureApplication.Properties;
 using GSignatureApplication.Util;
 using AxiStylePDF;
