@@ -27,7 +27,7 @@ namespace GSignatureApplication.Tests
             server = new StandInServer(Prefix, Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "data.json"));
             server.Start();
             Config.BaseUrl = Prefix + "platform/";
-            Config.DownloadUrl = Prefix + "file/";
+            Config.DownloadUrl = Prefix + "platform/";
             Config.ServiceUrl = Prefix + "mca/gateway";
             Config.URLJSGC = Prefix + "jsgc/";
         }

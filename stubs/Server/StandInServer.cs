@@ -1,5 +1,5 @@
 // Stand-in for the servers the client talks to, on one HttpListener: the trading platform
-// (platform/, sessions by cookie), its attachment download (file/), the mobile-CA service
+// (platform/, sessions by cookie, attachments under platform/attach/), the mobile-CA service
 // (mca/gateway, with mca/scan standing in for the phone app that confirms a QR code), the
 // registration site (jsgc/), the user page (usermgr/) and the app download page (app/).
 // Its companies, accounts, key serials, mobile-CA holders and files to seal come from data.json.
@@ -127,7 +127,7 @@ namespace StandIn
                     return account == null ? Json(new { code = 401, msg = "未登录" }) : List(account, JObject.Parse(text));
                 case "POST /platform/gcm/mststs_api/pdf-conversion-info/submitFile":
                     return account == null ? Json(new { code = 401, msg = "未登录" }) : Submit(account, Multipart(request.ContentType, body));
-                case "GET /file/attach/download":
+                case "GET /platform/attach/download":
                     return data.files.Any(x => x.attachId == query["attachId"])
                         ? new Reply { Type = "application/pdf", Body = File.ReadAllBytes(pdfPath) }
                         : NotFound();
