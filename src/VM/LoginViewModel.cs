@@ -10,8 +10,8 @@ namespace GSignatureApplication.VM
         public LoginViewModel()
         {
             this.LoginCommand = new CALogin();
-            this.QRCodeLoginCommand = new QRCodeLogin();
-            this.QRCodeRegisterCommand = new QRCodeRegister();
+            this.QRCodeLoginCommand = new QRCodeLogin(LoginTypeEnum.QRCode);
+            this.QRCodeRegisterCommand = new QRCodeLogin(LoginTypeEnum.QRCodeRegister);
         }
 
         public ICommand LoginCommand { set; get; }
@@ -74,10 +74,17 @@ namespace GSignatureApplication.VM
         }
 
         /// <summary>
-        /// 扫码登录：Login 已完成交易平台登录
+        /// 扫码登录（Login 已完成交易平台登录）或扫码企业未注册（进入主窗体的注册页面）
         /// </summary>
         class QRCodeLogin : ICommand
         {
+            private readonly LoginTypeEnum loginType;
+
+            public QRCodeLogin(LoginTypeEnum loginType)
+            {
+                this.loginType = loginType;
+            }
+
             public event EventHandler CanExecuteChanged;
 
             public bool CanExecute(object parameter)
@@ -87,25 +94,7 @@ namespace GSignatureApplication.VM
 
             public void Execute(object parameter)
             {
-                Finish((Login)parameter, LoginTypeEnum.QRCode);
-            }
-        }
-
-        /// <summary>
-        /// 扫码企业未注册：进入主窗体的注册页面
-        /// </summary>
-        class QRCodeRegister : ICommand
-        {
-            public event EventHandler CanExecuteChanged;
-
-            public bool CanExecute(object parameter)
-            {
-                return parameter is Login;
-            }
-
-            public void Execute(object parameter)
-            {
-                Finish((Login)parameter, LoginTypeEnum.QRCodeRegister);
+                Finish((Login)parameter, loginType);
             }
         }
         #endregion
