@@ -72,21 +72,13 @@ namespace iStylePDF
 
     public class SPDocuments
     {
-        private SPDocument active;
-
-        /// <summary>The open document; asking with none open throws, as the viewer does.</summary>
-        public SPDocument ActiveDocument
-        {
-            get { return active ?? throw new InvalidOperationException("no document is open"); }
-            internal set { active = value; }
-        }
-
-        internal bool HasDocument { get { return active != null; } }
+        /// <summary>The open document, null when none is open.</summary>
+        public SPDocument ActiveDocument { get; internal set; }
 
         public SPDocument Open(object fileName, object password = null, object readOnly = null, object format = null)
         {
-            active = new SPDocument(this, (string)fileName);
-            return active;
+            ActiveDocument = new SPDocument(this, (string)fileName);
+            return ActiveDocument;
         }
     }
 
@@ -117,7 +109,7 @@ namespace iStylePDF
 
         public int SignatureCount()
         {
-            return documents.HasDocument ? CountSeals(documents.ActiveDocument.Content) : 0;
+            return documents.ActiveDocument == null ? 0 : CountSeals(documents.ActiveDocument.Content);
         }
 
         internal static int CountSeals(byte[] pdf)
@@ -125,7 +117,6 @@ namespace iStylePDF
             return Seal.Matches(System.Text.Encoding.GetEncoding("ISO-8859-1").GetString(pdf)).Count;
         }
     }
-
 }
 
 namespace AxiStylePDF
