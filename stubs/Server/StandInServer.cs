@@ -106,8 +106,9 @@ namespace StandIn
         {
             var query = request.QueryString;
             string text = Encoding.UTF8.GetString(body);
+            string session = request.Cookies["SESSION"]?.Value ?? "";
             Account account;
-            sessions.TryGetValue(request.Cookies["SESSION"]?.Value ?? "", out account);
+            sessions.TryGetValue(session, out account);
             switch (request.HttpMethod + " " + request.Url.AbsolutePath)
             {
                 case "GET /platform/gcm/commonlogin/getPublicKey":
@@ -115,7 +116,7 @@ namespace StandIn
                 case "POST /platform/gcm/commonlogin/toLogin":
                     return Login(JObject.Parse(text));
                 case "GET /platform/gcm/commonlogin/loginOut":
-                    sessions.Remove(request.Cookies["SESSION"]?.Value ?? "");
+                    sessions.Remove(session);
                     return Json(new { code = 0, msg = "已退出登录" });
                 case "GET /platform/gcm/ca-login/login":
                     return CompanyAccount(data.companies.FirstOrDefault(x => x.caSerials.Contains(query["caNum"])), true, "该CA锁未绑定账号");
