@@ -1,5 +1,5 @@
 // Stand-in for the CamView ActiveX PDF viewer (AxCamView.AxCamViewOCX). It is not a renderer: it
-// opens, saves and closes the file it is given and counts the seals (signature dictionaries) in it.
+// opens, saves and closes the file it is given, adds seals to it and counts the seals in it.
 using System;
 using System.ComponentModel;
 using System.IO;
@@ -11,6 +11,7 @@ namespace AxCamView
     {
         private string file;
         private byte[] content;
+        private bool changed;
 
         public bool bShowToolbar { get; set; }
         public bool bShowMenu { get; set; }
@@ -22,12 +23,12 @@ namespace AxCamView
         /// <summary>Signing is allowed while a document is open.</summary>
         public bool bAllowSign { get { return content != null; } }
 
-        /// <summary>Nothing here changes the document, so it is always saved.</summary>
-        public bool bSaved { get { return true; } }
+        /// <summary>False from a seal until the document is saved.</summary>
+        public bool bSaved { get { return !changed; } }
 
         public int signCountOfALL
         {
-            get { return content == null ? 0 : iStylePDF.FunctionAddin.CountSeals(content); }
+            get { return content == null ? 0 : Seal.Count(content); }
         }
 
         public new event EventHandler OnClick;
@@ -46,21 +47,26 @@ namespace AxCamView
         {
             content = File.ReadAllBytes(fileName);
             file = fileName;
+            changed = false;
         }
 
         public void signInPDF(bool allPages)
         {
+            content = Seal.Add(content, "");
+            changed = true;
         }
 
         public void save(string fileName, string password)
         {
             File.WriteAllBytes(string.IsNullOrEmpty(fileName) ? file : fileName, content);
+            changed = false;
         }
 
         public void closeFile()
         {
             content = null;
             file = null;
+            changed = false;
         }
 
         public void close()

@@ -1,11 +1,12 @@
 // Stand-in for the iStylePDF ActiveX viewer (AxiStylePDF.AxSPApplication) and the iStylePDF objects
-// it hands out. It is not a renderer: it opens, saves and closes the file it is given, and its
-// add-ins count the seals (signature dictionaries) that the open document holds.
+// it hands out. It is not a renderer: it opens, saves and closes the file it is given. The seal tools
+// that EnableTools names show as buttons that add a seal to the open document, and the add-ins count
+// the seals (signature dictionaries) that it holds.
 using System;
 using System.ComponentModel;
 using System.IO;
-using System.Text.RegularExpressions;
 using System.Windows.Forms;
+using AxiStylePDF;
 using iStylePDF;
 
 namespace iStylePDF
@@ -85,21 +86,41 @@ namespace iStylePDF
     /// <summary>Add-in "KingGrid.iWebPDF2015": the seal tools.</summary>
     public class SignatureAddin
     {
+        private readonly AxSPApplication viewer;
+        private string text;
+
+        internal SignatureAddin(AxSPApplication viewer)
+        {
+            this.viewer = viewer;
+        }
+
         public bool ShowMarks { get; set; }
 
         public void addSignTextInfo(string text, int x, int y, int page, int mode, int fontSize, string fontName, int red, int green, int blue)
         {
+            this.text = text;
         }
 
+        /// <summary>Shows the seal tool as a button: pressing it seals the open document.</summary>
         public void EnableTools(string name, int index)
         {
+            Button tool = new Button { Text = name, Dock = DockStyle.Top, TabIndex = index };
+            tool.Click += (s, e) =>
+            {
+                SPDocument document = viewer.Documents.ActiveDocument;
+                if (document != null)
+                {
+                    document.Content = Seal.Add(document.Content, text);
+                    viewer.RaiseAddSignature();
+                }
+            };
+            viewer.Controls.Add(tool);
         }
     }
 
     /// <summary>Add-in "KingGrid.iWebPDFFun": questions about the open document.</summary>
     public class FunctionAddin
     {
-        private static readonly Regex Seal = new Regex(@"/Type\s*/Sig\b");
         private readonly SPDocuments documents;
 
         internal FunctionAddin(SPDocuments documents)
@@ -109,12 +130,7 @@ namespace iStylePDF
 
         public int SignatureCount()
         {
-            return documents.ActiveDocument == null ? 0 : CountSeals(documents.ActiveDocument.Content);
-        }
-
-        internal static int CountSeals(byte[] pdf)
-        {
-            return Seal.Matches(System.Text.Encoding.GetEncoding("ISO-8859-1").GetString(pdf)).Count;
+            return documents.ActiveDocument == null ? 0 : Seal.Count(documents.ActiveDocument.Content);
         }
     }
 }
@@ -141,7 +157,7 @@ namespace AxiStylePDF
             {
                 items = new[]
                 {
-                    new SPCOMAddin { ProgId = "KingGrid.iWebPDF2015", Object = new SignatureAddin() },
+                    new SPCOMAddin { ProgId = "KingGrid.iWebPDF2015", Object = new SignatureAddin(this) },
                     new SPCOMAddin { ProgId = "KingGrid.Handwritting", Object = new object() },
                     new SPCOMAddin { ProgId = "KingGrid.iWebPDFFun", Object = new FunctionAddin(Documents) },
                 }
@@ -160,6 +176,11 @@ namespace AxiStylePDF
 
         public event _ISPApplicationEvents_OnAddSignatureEventHandler OnAddSignature;
         public event _ISPApplicationEvents_OnDelSignatureEventHandler OnDelSignature;
+
+        internal void RaiseAddSignature()
+        {
+            OnAddSignature?.Invoke(this, new _ISPApplicationEvents_OnAddSignatureEvent());
+        }
 
         public void BeginInit()
         {
