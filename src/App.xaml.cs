@@ -55,6 +55,7 @@ namespace GSignatureApplication
                     catch (Exception ex)
                     {
                         LoggingService.WriteLog(string.Format("Process.Start Error Msg:{0} StackTrace:{1}", ex.Message, ex.StackTrace));
+                        Application.Current.Shutdown();
                         return;
                     }
                     Application.Current.Shutdown();//退出自己  
@@ -63,6 +64,7 @@ namespace GSignatureApplication
             catch (Exception ex)
             {
                 LoggingService.WriteLog(string.Format("OnStartup Msg:{0} StackTrace:{1}", ex.Message, ex.StackTrace));
+                Application.Current.Shutdown();
             }
         }
 

@@ -147,8 +147,6 @@ namespace GSignatureApplication
 
                 using (System.IO.MemoryStream stream = new System.IO.MemoryStream())
                 {
-                    stream.Write(itemBoundaryBytes, 0, itemBoundaryBytes.Length);
-
                     string formdataTemplate = "Content-Disposition: form-data; name=\"{0}\"\r\n\r\n{1}\r\n";
 
                     foreach (string key in parameters.Keys)
@@ -436,7 +434,7 @@ namespace GSignatureApplication
                 return true;
             }
             LoggingService.WriteLog("gcm/commonlogin/toLogin fail");
-            msg = res.Msg;
+            msg = res?.Msg;
             return false;
         }
         /// <summary>
@@ -600,8 +598,8 @@ namespace GSignatureApplication
              string tenderProjectCode,
              string pdfType)
         {
-            string arg = string.Format("\"pdfName\":\"{0}\",\"tenderProjectName\":\"{1}\",\"tenderProjectCode\":\"{2}\",\"pdfType\":\"{3}\"", pdfName, tenderProjectName,
-                tenderProjectCode, pdfType);
+            string arg = string.Format("\"pdfName\":{0},\"tenderProjectName\":{1},\"tenderProjectCode\":{2},\"pdfType\":{3}", JsonConvert.ToString(pdfName), JsonConvert.ToString(tenderProjectName),
+                JsonConvert.ToString(tenderProjectCode), JsonConvert.ToString(pdfType));
             LoggingService.WriteLog("获取待签文件参数列表:" + arg);
             string result = PostFileListUrl(string.Format("{0}gcm/mststs_api/pdf-conversion-info/unAllSignPdfInfoList/v1", Config.BaseUrl), "{" + arg + "}");
             LoggingService.WriteLog("获取待签文件参数列表返回值:" + result);
@@ -787,7 +785,7 @@ namespace GSignatureApplication
             this.error = msg;
         }
         public NetworkException(string msg, System.Exception innerException)
-            : base(msg)
+            : base(msg, innerException)
         {
             this.innerException = innerException;
             this.error = msg;

@@ -392,7 +392,7 @@ namespace GSignatureApplication
                             System.Windows.MessageBox.Show(userRegistedResponse.Msg);
                             return;
                         }
-                        else if (vm.QRCodeLoginCommand.CanExecute(this))
+                        else if (vm.QRCodeRegisterCommand.CanExecute(this))
                         {
                             this.UserRegisteParameterModel = new UserRegisteParameterModel(
                                 qRCodeLoginInfoResponse.data.telephoneNumber,

@@ -24,7 +24,7 @@ namespace GSignatureApplication
         /// <summary>
         /// 刷新页面和timer
         /// </summary>
-        private System.Web.UI.Timer timer;
+        private System.Windows.Threading.DispatcherTimer timer;
 
         /// <summary>
         /// 当状态为“等待服务器扫码”时，轮询调用多行业库接口，查询用户是否已在JSGC平台注册过
@@ -170,7 +170,8 @@ namespace GSignatureApplication
                 Task.Factory.StartNew(() =>
                 {
                     this.VM.UserMgrCommand.Execute(this);
-                    this.timer = new System.Web.UI.Timer();
+                    // Ticks on the window's dispatcher, since this runs on a pool thread.
+                    this.timer = new System.Windows.Threading.DispatcherTimer(System.Windows.Threading.DispatcherPriority.Normal, this.Dispatcher);
                     // 3分钟刷新一次
                     timer.Tick += (s, o) =>
                     {
@@ -181,7 +182,8 @@ namespace GSignatureApplication
                         }
                     };
                     // 设置定时工具timer中的时间间隔（毫秒）
-                    timer.Interval = 180000;
+                    timer.Interval = TimeSpan.FromMilliseconds(180000);
+                    timer.Start();
                 });
             }
             else

@@ -140,7 +140,7 @@ namespace GSignatureApplication
                     if (!File.Exists(filePath))
                     {
                         FromResult = System.Windows.Forms.DialogResult.No;
-                        axiStylePDF.Documents.ActiveDocument.Close();
+                        axiStylePDF.Documents.ActiveDocument?.Close();
                         MessageBox.Show("文件不存在或者下载失败！");
                         return;
                     }
@@ -368,8 +368,13 @@ namespace GSignatureApplication
                     return;
                 }
                 // The document is saved in place first so the file submitted from SignPdf holds
-                // the new seals.
-                Save();
+                // the new seals. A failed save submits nothing.
+                if (!Save())
+                {
+                    MessageBox.Show("提交失败！");
+                    FromResult = System.Windows.Forms.DialogResult.No;
+                    return;
+                }
                 bool isSaveSuccess = false;
                 if (Config.IsDebug)
                 {
@@ -419,7 +424,11 @@ namespace GSignatureApplication
             {
                 try
                 {
-                    Save(dialog.FileName);
+                    if (!Save(dialog.FileName))
+                    {
+                        MessageBox.Show("保存失败！");
+                        return;
+                    }
                     MessageBox.Show("保存成功！");
                     // The path is quoted so Explorer can select a file whose path contains spaces.
                     System.Diagnostics.Process.Start("explorer.exe", "/select,\"" + dialog.FileName + "\"");

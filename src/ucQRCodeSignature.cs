@@ -114,6 +114,11 @@ namespace GSignatureApplication
             {
                 DonwloadFile();  
                 LoggingService.WriteLog("ucQRCodeSignature init-2 downloadfile");
+                // No file was had, so there is nothing to open.
+                if (FromResult == System.Windows.Forms.DialogResult.No)
+                {
+                    return;
+                }
             }
 
             //2.加载PDF文件
@@ -343,7 +348,14 @@ namespace GSignatureApplication
             this.CloseFile(true);
 
             //启动签章应用程序
-            RunZZXSignatureApp();
+            try
+            {
+                RunZZXSignatureApp();
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show(ex.Message);
+            }
 
 
             string filePath = string.Empty;
@@ -430,7 +442,7 @@ namespace GSignatureApplication
             }
             else
             {
-                // Throws when the app is absent, and no file is reopened in that case.
+                // Throws when the app is absent; the caller shows the message and reopens the file.
                 throw new Exception("请安装中招互通扫码签章驱动程序");
             }
         }

@@ -228,8 +228,13 @@ namespace GSignatureApplication
                     return;
                 }
 
-               Save();
-               
+                if (!Save())
+                {
+                    MessageBox.Show("提交失败！");
+                    this.FromResult = DialogResult.No;
+                    return;
+                }
+
                 bool tag = false;
                 // In debug configuration the upload is skipped and treated as a success.
                 if (Config.IsDebug)

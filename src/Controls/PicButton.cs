@@ -85,12 +85,15 @@ namespace GSignatureApplication.Controls
         //设置圆角
         public void SetWindowRegion()
         {
-            GraphicsPath FormPath = new GraphicsPath();
             // Subtracting one keeps the right and bottom arcs inside the control; a 100 by 40
             // button gives a 99 by 39 rectangle.
             Rectangle rect = new Rectangle(0, 0, this.Width - 1, this.Height - 1);
-            FormPath = GetRoundedRectPath(rect, 15);
-            this.Region = new Region(FormPath);
+            using (GraphicsPath FormPath = GetRoundedRectPath(rect, 15))
+            {
+                Region oldRegion = this.Region;
+                this.Region = new Region(FormPath);
+                oldRegion?.Dispose();
+            }
         }
         private GraphicsPath GetRoundedRectPath(Rectangle rect, int radius)
         {

@@ -393,6 +393,11 @@ namespace StandIn
                 int headerEnd = part.IndexOf("\r\n\r\n");
                 if (headerEnd < 0)
                 {
+                    // Only the preamble and the closing "--" have no headers; a part must name itself.
+                    if (part.Length > 0 && !part.StartsWith("--"))
+                    {
+                        throw new InvalidDataException("multipart part without headers");
+                    }
                     continue;
                 }
                 string value = part.Substring(headerEnd + 4);
