@@ -26,7 +26,7 @@ namespace GSignatureApplication
         /// </summary>
         public int SignMode = 0;
 
-        public int originSingCount = 0;
+        public int originSignCount = 0;
 
         private System.ComponentModel.IContainer components = null;
         private System.Windows.Forms.TableLayoutPanel tableLayoutPanel1;
@@ -73,8 +73,8 @@ namespace GSignatureApplication
         {
             // Add-ins are picked by ProgId. A missing add-in leaves its field null, and later
             // dynamic calls on it will throw. If a ProgId appears twice, the last one wins.
-            int SoCount = axiStylePDF.COMAddins.Count;
-            for (int i = 0; i < SoCount; ++i)
+            int addinCount = axiStylePDF.COMAddins.Count;
+            for (int i = 0; i < addinCount; ++i)
             {
                 if ("KingGrid.iWebPDF2015" == this.axiStylePDF.COMAddins[i].ProgId)
                 {
@@ -89,17 +89,17 @@ namespace GSignatureApplication
                     this.m_Fun = this.axiStylePDF.COMAddins[i].Object;
                 }
             }
-            axiStylePDF.OnAddSignature += new _ISPApplicationEvents_OnAddSignatureEventHandler(AxCamViewOCX1_OnAddSignature);
-            axiStylePDF.OnDelSignature += new _ISPApplicationEvents_OnDelSignatureEventHandler(AxCamViewOCX1_OnDelSignature);
+            axiStylePDF.OnAddSignature += new _ISPApplicationEvents_OnAddSignatureEventHandler(axiStylePDF_OnAddSignature);
+            axiStylePDF.OnDelSignature += new _ISPApplicationEvents_OnDelSignatureEventHandler(axiStylePDF_OnDelSignature);
             // This must run after the lookup because it calls into m_Sig.
             HideTools(true);
         }
 
-        private void AxCamViewOCX1_OnDelSignature(object sender, _ISPApplicationEvents_OnDelSignatureEvent e)
+        private void axiStylePDF_OnDelSignature(object sender, _ISPApplicationEvents_OnDelSignatureEvent e)
         {
         }
 
-        private void AxCamViewOCX1_OnAddSignature(object sender, _ISPApplicationEvents_OnAddSignatureEvent e)
+        private void axiStylePDF_OnAddSignature(object sender, _ISPApplicationEvents_OnAddSignatureEvent e)
         {
         }
         /// <summary>
@@ -122,7 +122,7 @@ namespace GSignatureApplication
             {
                 LoggingService.WriteLog("Init()");
                 LoggingService.WriteLog("Init"+Config.DownloadUrl);
-                bool _MD5 = false; 
+                bool overWriteBefore = false; 
                 string downloadURL = Config.DownloadUrl + "attach/download?attachId=" + SignPdf.attachId;
                 LoggingService.WriteLog(downloadURL);
                 string filePath = Path.Combine(Config.DownFolder, SignPdf.savePath);
@@ -133,7 +133,7 @@ namespace GSignatureApplication
                     MessageBox.Show("文件保存路径无效！");
                     return;
                 }
-                if (!FileHelper.download(downloadURL, filePath , _MD5))
+                if (!FileHelper.download(downloadURL, filePath , overWriteBefore))
                 {
                     // A failed download is tolerated when a file already exists at the target
                     // path, and that copy is opened instead.
@@ -168,9 +168,9 @@ namespace GSignatureApplication
             if (needCount)
             {
                 // This is the baseline seal count that submit and pdfIsChange compare against.
-                // When needCount is false, the caller sets originSingCount itself, as the switch
+                // When needCount is false, the caller sets originSignCount itself, as the switch
                 // to QR signing does.
-                originSingCount = GetDealCount();
+                originSignCount = GetSignatureCount();
             }
         }
         /// <summary>
@@ -342,7 +342,7 @@ namespace GSignatureApplication
             bool result = false;
             // Any difference counts as a change, including removed seals. For example, a baseline
             // of 2 with 1 now returns true, unlike the submit check.
-            if (originSingCount != currCount)
+            if (originSignCount != currCount)
             {
                 result = true;
             }
@@ -357,11 +357,11 @@ namespace GSignatureApplication
         {
             try
             {
-                int currCount = GetDealCount();
+                int currCount = GetSignatureCount();
                 // Submitting needs at least one seal and more seals than when the document was
                 // opened. For example, a baseline of 2 with 2 now is rejected, and 3 now is
                 // accepted. Removing seals also leads to rejection.
-                if (currCount <= 0 || originSingCount >= currCount)
+                if (currCount <= 0 || originSignCount >= currCount)
                 {
                     MessageBox.Show("请完成签章后提交文件！");
                     FromResult = System.Windows.Forms.DialogResult.No;
@@ -408,7 +408,7 @@ namespace GSignatureApplication
         {
             // Unlike submit, this only needs one seal anywhere in the document, including seals
             // present when it was opened.
-            if (GetDealCount() <= 0)
+            if (GetSignatureCount() <= 0)
             {
                 MessageBox.Show("请完成签章后保存文件！");
                 FromResult = System.Windows.Forms.DialogResult.No;
@@ -468,7 +468,7 @@ namespace GSignatureApplication
         /// 读取签章数量
         /// </summary>
         /// <returns></returns>
-        public int GetDealCount()
+        public int GetSignatureCount()
         {
             // This counts every seal in the active document, not just those added in this session.
             return ((dynamic)m_Fun).SignatureCount();
@@ -511,7 +511,7 @@ namespace GSignatureApplication
                 win.wfhost.Visibility = System.Windows.Visibility.Collapsed;
                 win.wfhostQRCode.Visibility = System.Windows.Visibility.Visible;
                 win.ucSignQRCode.Init(SignPdf, win,false,false);
-                win.ucSignQRCode.originSingCount = originSingCount;
+                win.ucSignQRCode.originSignCount = originSignCount;
                 // If the QR view reports No after Init, the main grid is shown instead of either
                 // signing host.
                 if (win.ucSignQRCode.FromResult == System.Windows.Forms.DialogResult.No)

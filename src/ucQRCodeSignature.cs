@@ -34,7 +34,7 @@ namespace GSignatureApplication
         public dynamic m_Sig;
         public dynamic m_Fun;
 
-         public int originSingCount ;//原始文件的签章数量
+         public int originSignCount ;//原始文件的签章数量
 
         /// <summary>
         /// Yes unless a download failed, submission was refused, or submission threw.
@@ -112,7 +112,7 @@ namespace GSignatureApplication
             //1.从远程下载文件
             if (needDownload)
             {
-                DonwloadFile();  
+                DownloadFile();  
                 LoggingService.WriteLog("ucQRCodeSignature init-2 downloadfile");
                 // No file was had, so there is nothing to open.
                 if (FromResult == System.Windows.Forms.DialogResult.No)
@@ -129,7 +129,7 @@ namespace GSignatureApplication
             {
                 // The baseline is taken right after opening, before any signing. When needCount is
                 // false, the value set by the caller is kept.
-                originSingCount = m_Fun.SignatureCount();//记录原始文件的签署数
+                originSignCount = m_Fun.SignatureCount();//记录原始文件的签署数
             }
         }
 
@@ -148,9 +148,9 @@ namespace GSignatureApplication
         /// 从服务端上下载文件
         /// </summary>
         /// <returns></returns>
-        private void DonwloadFile()
+        private void DownloadFile()
         {
-            bool bOverWritenBef = false;
+            bool overWriteBefore = false;
 
             string url = Config.DownloadUrl + "attach/download?attachId=" + SignPdf.attachId;
             LoggingService.WriteLog(url);
@@ -158,7 +158,7 @@ namespace GSignatureApplication
             LoggingService.WriteLog(url);
             // A failed download is tolerated when a file already exists at savePath, and that
             // existing file is then used.
-            if (!FileHelper.download(url, savePath, bOverWritenBef))
+            if (!FileHelper.download(url, savePath, overWriteBefore))
             {
                 if (!File.Exists(savePath))
                 {
@@ -237,7 +237,7 @@ namespace GSignatureApplication
             // The baseline is copied before Init runs with needCount false. This way the CA panel
             // compares against the count from before signing here, not a recount of the current
             // file.
-            win.ucSign.originSingCount = originSingCount;
+            win.ucSign.originSignCount = originSignCount;
             win.ucSign.Init(SignPdf, win,false,false);
             // If ucSign could not get its file, both signing hosts are hidden and the grid is
             // shown instead.
@@ -272,12 +272,12 @@ namespace GSignatureApplication
         public bool pdfIsChange()
         {
             //获取签章组件中的 签名数量
-            int iCurrentSingCount = m_Fun.SignatureCount();
+            int currentSignCount = m_Fun.SignatureCount();
 
             bool isPdfChanged = false;
             // Any difference from the baseline counts as a change, including a lower count. The
             // submit check instead needs a higher count.
-            if (originSingCount != iCurrentSingCount)
+            if (originSignCount != currentSignCount)
             {
                 isPdfChanged = true;
             }
@@ -287,8 +287,6 @@ namespace GSignatureApplication
         private void picBtnSub_Click(object sender, EventArgs e)
         {
             LoggingService.WriteLog("移动CA-提交文件");
-            string faccode = string.Empty;
-            string tocode = string.Empty;
 
             try
             {
@@ -296,7 +294,7 @@ namespace GSignatureApplication
                 int lastSignCount = m_Fun.SignatureCount();
 
                 //判断是否已经签署了
-                if (lastSignCount <= 0 || this.originSingCount >= lastSignCount)
+                if (lastSignCount <= 0 || this.originSignCount >= lastSignCount)
                 {
                     MessageBox.Show("请您签章后再提交");
                     FromResult = System.Windows.Forms.DialogResult.No;
@@ -324,13 +322,13 @@ namespace GSignatureApplication
                     MessageBox.Show("提交成功！");
                 }
             }
-            catch (Exception e2)
+            catch (Exception ex)
             {
                 // Any exception in this handler, including from SignatureCount, is reported as
                 // CODE-1001.
                 FromResult = System.Windows.Forms.DialogResult.No;
                 MessageBox.Show("提交失败！CODE-1001");
-                LoggingService.WriteLog(string.Format("移动CA提交文件失败 Msg:{0} \r\n StackTrace:{1}", e2.Message, e2.StackTrace));
+                LoggingService.WriteLog(string.Format("移动CA提交文件失败 Msg:{0} \r\n StackTrace:{1}", ex.Message, ex.StackTrace));
             }
         }
 
@@ -378,25 +376,25 @@ namespace GSignatureApplication
         /// <summary>
         /// 保存文件数据
         /// </summary>
-        /// <returns>pdf文档是否关闭</returns>
+        /// <returns>是否保存成功</returns>
         public bool Save()
         {
-            bool iOpened = false;
+            bool success = false;
             try
             {
                 //保存pdf文件数据
                 axiStylePDF.Documents.ActiveDocument.Save();
                 // True when saving did not throw.
-                iOpened = true;
+                success = true;
             }
-            catch (Exception) { iOpened = false; }
-            return iOpened;
+            catch (Exception) { success = false; }
+            return success;
         }
 
 
         public bool CloseFile(bool save = true)
         {
-            bool iOpened = false;
+            bool success = false;
             try
             {
                 // Save's result is ignored, so a failed save does not stop the close.
@@ -404,10 +402,10 @@ namespace GSignatureApplication
                 //关闭pdf文档
                 axiStylePDF.Documents.ActiveDocument.Close();
                 // True only when closing the active document did not throw.
-                iOpened = true;
+                success = true;
             }
-            catch (Exception) { iOpened = false; }
-            return iOpened;
+            catch (Exception) { success = false; }
+            return success;
         }
 
 
@@ -419,21 +417,21 @@ namespace GSignatureApplication
 
             if (File.Exists(appPath))
             {
-                System.Diagnostics.Process exep = new System.Diagnostics.Process();
+                System.Diagnostics.Process process = new System.Diagnostics.Process();
                 try
                 {
-                     exep.StartInfo.FileName = appPath;
+                     process.StartInfo.FileName = appPath;
                      // The only argument is the XML settings path, quoted so that spaces in the
                      // folder survive.
-                     exep.StartInfo.Arguments = "\"" + setZZXParam() + "\"";
-                     exep.Start();
+                     process.StartInfo.Arguments = "\"" + setZZXParam() + "\"";
+                     process.Start();
 
-                     SetForegroundWindow(exep.MainWindowHandle);//调用win api函数进行置顶窗体 
+                     SetForegroundWindow(process.MainWindowHandle);//调用win api函数进行置顶窗体 
 
                      // This blocks the UI thread until the signing app exits. Only after that is
                      // the file reopened, so the viewer shows the app's output.
-                     exep.WaitForExit();
-                     exep.Close();
+                     process.WaitForExit();
+                     process.Close();
                 }
                 catch (Exception ex)
                 {
@@ -483,15 +481,14 @@ namespace GSignatureApplication
 
             //<signfile>
             writer.WriteStartElement("signfile");
-            writer.WriteAttributeString("awaitingSignatureFilePath", @tempFilePath);//未签名文件绝对路径
-            writer.WriteAttributeString("awaitingSignatureFileName", @Path.GetFileNameWithoutExtension(filePath) + "temp.pdf");//未签名文件名称   file.pdf
-            writer.WriteAttributeString("signatureFileSavePath", @Path.GetDirectoryName(filePath));//签名后文件保存路径
+            writer.WriteAttributeString("awaitingSignatureFilePath", tempFilePath);//未签名文件绝对路径
+            writer.WriteAttributeString("awaitingSignatureFileName", Path.GetFileNameWithoutExtension(filePath) + "temp.pdf");//未签名文件名称   file.pdf
+            writer.WriteAttributeString("signatureFileSavePath", Path.GetDirectoryName(filePath));//签名后文件保存路径
             writer.WriteAttributeString("signatureFileName", Path.GetFileName(filePath));//签名后文件名称
-            string iniPath = Path.ChangeExtension(Assembly.GetExecutingAssembly().Location, "ini");
-            writer.WriteAttributeString("tradingSystemCode", @Config.TradingSystemCode);//商户系统编码
-            writer.WriteAttributeString("serviceUrl", @Config.ServiceSignUrl);//签名服务访问URL地址
-            writer.WriteAttributeString("clientId", @Config.ClientId);//客户端环境ID
-            writer.WriteAttributeString("clientSecret", @Config.ClientSecret);//客户端使用的私钥
+            writer.WriteAttributeString("tradingSystemCode", Config.TradingSystemCode);//商户系统编码
+            writer.WriteAttributeString("serviceUrl", Config.ServiceSignUrl);//签名服务访问URL地址
+            writer.WriteAttributeString("clientId", Config.ClientId);//客户端环境ID
+            writer.WriteAttributeString("clientSecret", Config.ClientSecret);//客户端使用的私钥
             writer.WriteAttributeString("signatureSecret", Config.SignatureSecret);//签名使用的私钥
 
             writer.WriteAttributeString("callbackRequestUrl", "");//签名结束回调接口

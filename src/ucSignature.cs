@@ -60,7 +60,7 @@ namespace GSignatureApplication
             {
                 LoggingService.WriteLog("Init()");
                 LoggingService.WriteLog("Init" + Config.DownloadUrl);
-                var saveName = false;
+                var overWriteBefore = false;
                 var url = Config.DownloadUrl + "attach/download?attachId=" + SignPdf.attachId;
                 LoggingService.WriteLog(url);
 
@@ -79,7 +79,7 @@ namespace GSignatureApplication
                 LoggingService.WriteLog(url);
                 // A failed download is accepted when a file already exists at the target path. The
                 // earlier copy is then opened.
-                if (!FileHelper.download(url, filename, saveName) && !System.IO.File.Exists(filename))
+                if (!FileHelper.download(url, filename, overWriteBefore) && !System.IO.File.Exists(filename))
                 {
                     FromResult = DialogResult.No;
                     axCamViewOCX1.close();
@@ -147,13 +147,13 @@ namespace GSignatureApplication
 
         private void picbtnOpenFile_Click(object sender, EventArgs e)
         {
-            OpenFileDialog DialogFile = new OpenFileDialog();
-            DialogFile.DefaultExt = ".pdf";
-            DialogFile.Filter = "待签文件 (.pdf)|*.pdf";
-            if (DialogFile.ShowDialog() == DialogResult.OK)
+            OpenFileDialog fileDialog = new OpenFileDialog();
+            fileDialog.DefaultExt = ".pdf";
+            fileDialog.Filter = "待签文件 (.pdf)|*.pdf";
+            if (fileDialog.ShowDialog() == DialogResult.OK)
             {
-                PdfFile = DialogFile.FileName;
-                OpenFile(DialogFile.FileName);
+                PdfFile = fileDialog.FileName;
+                OpenFile(fileDialog.FileName);
             }
         }
 
@@ -193,7 +193,7 @@ namespace GSignatureApplication
         }
         public bool Save()
         {
-            bool tag = false;
+            bool success = false;
             try
             {
                 // Skips writing when the control reports nothing unsaved. Exceptions are swallowed
@@ -206,14 +206,14 @@ namespace GSignatureApplication
                     axCamViewOCX1.save(fileName,"");
 
                 }
-                tag = true;
+                success = true;
             }
-            catch(Exception ex)
+            catch(Exception)
             {
-                tag = false;
+                success = false;
             }
 
-            return tag; 
+            return success; 
           
         }
         private void picbtnSubmit_Click(object sender, EventArgs e)
@@ -235,18 +235,18 @@ namespace GSignatureApplication
                     return;
                 }
 
-                bool tag = false;
+                bool submitted = false;
                 // In debug configuration the upload is skipped and treated as a success.
                 if (Config.IsDebug)
                 {
-                    tag = true;
+                    submitted = true;
                 }
                 else
                 {
                  
-                    tag = HttpRequstHelper.SubmitFile(this.SignPdf);
+                    submitted = HttpRequstHelper.SubmitFile(this.SignPdf);
                 }
-                if (tag)
+                if (submitted)
                 {
                     this.FromResult = DialogResult.Yes;
                     MessageBox.Show("提交成功！");
