@@ -146,8 +146,6 @@ namespace GSignatureApplication
         {
             if (this.VM.SignMode == 1)
             {
-                var dt = System.DateTime.Now;
-                dt.AddSeconds(10);
                 // Register mode does not search here. It searches after the poll logs in.
                 if (VM.LoginType == LoginTypeEnum.CA || VM.LoginType == LoginTypeEnum.QRCode)
                 {
@@ -438,7 +436,7 @@ namespace GSignatureApplication
             try
             {
                 webBrowser.Refresh(true);
-                ((mshtml.DispHTMLDocument)(mshtml.HTMLDocument)webBrowser.Document).execCommand("Refresh", false, null);
+                ((mshtml.DispHTMLDocument)webBrowser.Document).execCommand("Refresh", false, null);
             }
             catch (Exception ex)
             {
