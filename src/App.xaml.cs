@@ -29,9 +29,9 @@ namespace GSignatureApplication
                     Login login = new Login();
                     if (login.ShowDialog() == true)
                     {
-                        var rpEnterpriseUserId = (int)login.Tag;
-                        var rpUserName = login.UserName;
-                        var userContext = new GSApplicationContext(rpEnterpriseUserId, rpUserName, login.LoginType, login.UserRegisteParameterModel, login.CompanyDataFromQRCode);
+                        var signMode = (int)login.Tag;
+                        var userName = login.UserName;
+                        var userContext = new GSApplicationContext(signMode, userName, login.LoginType, login.UserRegisteParameterModel, login.CompanyDataFromQRCode);
                         var mainWindow = new Main(userContext);
                         mainWin = mainWindow;
 

@@ -85,7 +85,7 @@ namespace GSignatureApplication
                         {
                             ((HttpWebResponse)response).Cookies = cookie.GetCookies(response.ResponseUri);
 
-                            string responsedata = sr.ReadToEnd().ToString();
+                            string responsedata = sr.ReadToEnd();
                             LogWrite(string.Format("WebRequest[{0}:{1}]响应数据：{2}", transkey, url, responsedata));
                             return responsedata;
                         }
@@ -170,7 +170,7 @@ namespace GSignatureApplication
                         {
                             using (StreamReader sr = new StreamReader(response.GetResponseStream(), Encoding.UTF8))
                             {
-                                string responsedata = sr.ReadToEnd().ToString();
+                                string responsedata = sr.ReadToEnd();
                                 LogWrite(string.Format("WebRequest[{0}:{1}]响应数据：{2}", transkey, Config.ServiceUrl, responsedata));
                                 return responsedata;
                             }
@@ -235,7 +235,7 @@ namespace GSignatureApplication
                         using (StreamReader sr = new StreamReader(response.GetResponseStream()))
                         {
                             Cookies = ((HttpWebResponse)response).Cookies;
-                            string responsedata = sr.ReadToEnd().ToString();
+                            string responsedata = sr.ReadToEnd();
                             LogWrite(string.Format("WebRequest[{0}:{1}]响应数据：{2}", transkey, url, responsedata));
                             return responsedata;
                         }
@@ -310,7 +310,7 @@ namespace GSignatureApplication
                         using (StreamReader sr = new StreamReader(response.GetResponseStream()))
                         {
                             Cookies = ((HttpWebResponse)response).Cookies;
-                            string responsedata = sr.ReadToEnd().ToString();
+                            string responsedata = sr.ReadToEnd();
                             LogWrite(string.Format("WebRequest[{0}:{1}]响应数据：{2}", transkey, url, responsedata));
                             return responsedata;
                         }
@@ -535,12 +535,12 @@ namespace GSignatureApplication
                 {
                     url = Config.TestBaseUrlForLocalCALogin; 
                 }
-                var commnd = $"{url}{Config.UrlPathCALoginAppLogin}";
+                var command = $"{url}{Config.UrlPathCALoginAppLogin}";
 
                 LoggingService.WriteLog(string.Format(
                     "ca-login/appLogin  url:{0} loginInfo: {1}",url,
                     loginInfo));
-                string result = PostUrl(commnd, loginInfo);
+                string result = PostUrl(command, loginInfo);
                 LoggingService.WriteLog(string.Format(
                     "ca-login/appLogin:url:{0} response received", url));
                 var res = JsonConvert.DeserializeObject<CALoginResponse>(result);
@@ -695,7 +695,7 @@ namespace GSignatureApplication
                         using (StreamReader sr = new StreamReader(response.GetResponseStream()))
                         {
 
-                            string responsedata = sr.ReadToEnd().ToString();
+                            string responsedata = sr.ReadToEnd();
                             LogWrite(string.Format("WebRequest[{0}:{1}]响应数据：{2}", transkey, url, responsedata));
                             return responsedata;
                         }

@@ -112,32 +112,26 @@ namespace GSignatureApplication
         private void btnLogin_Click(object sender, RoutedEventArgs e)
         {
             #region 验证
-            Login frmLogin = this;
-            if (frmLogin == null)
-            {
-                return;
-            }
-
             // The key and PIN checks run only when either test CA setting is empty. With both set,
             // the click goes straight to the login command.
             if (string.IsNullOrEmpty(Config.TestCaName) || string.IsNullOrEmpty(Config.TestCaNum))
             {
-                if (string.IsNullOrEmpty(frmLogin.txtCANum.Text))
+                if (string.IsNullOrEmpty(this.txtCANum.Text))
                 {
                     System.Windows.Forms.MessageBox.Show("请插入CA锁！", "错误提示", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Error);
                     return;
 
                 }
-                if (string.IsNullOrEmpty(frmLogin.password.Password))
+                if (string.IsNullOrEmpty(this.password.Password))
                 {
                     System.Windows.Forms.MessageBox.Show("请CA锁密码！", "错误提示", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Error);
                     return;
                 }
-                if (!CryptoHelper.Login(frmLogin.password.Password))
+                if (!CryptoHelper.Login(this.password.Password))
                 {
                     System.Windows.Forms.MessageBox.Show(" CA锁密码有误 ，请重新输入！  " + Environment.NewLine + "  注意： 请谨慎登录 防止被锁！ ");
                     // A wrong PIN clears the box so the next try is typed from scratch.
-                    frmLogin.password.Clear();
+                    this.password.Clear();
                     return;
                 }
             }

@@ -170,7 +170,6 @@ namespace GSignatureApplication
         {
             try
             {
-                SignPdfInfo signPdfInfo = new SignPdfInfo();
                 bool result = HttpRequstHelper.LoginOut();
                 if (result)
                 {

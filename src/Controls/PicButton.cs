@@ -88,10 +88,10 @@ namespace GSignatureApplication.Controls
             // Subtracting one keeps the right and bottom arcs inside the control; a 100 by 40
             // button gives a 99 by 39 rectangle.
             Rectangle rect = new Rectangle(0, 0, this.Width - 1, this.Height - 1);
-            using (GraphicsPath FormPath = GetRoundedRectPath(rect, 15))
+            using (GraphicsPath formPath = GetRoundedRectPath(rect, 15))
             {
                 Region oldRegion = this.Region;
-                this.Region = new Region(FormPath);
+                this.Region = new Region(formPath);
                 oldRegion?.Dispose();
             }
         }
@@ -122,8 +122,6 @@ namespace GSignatureApplication.Controls
             //     左下角
 
             arcRect.X = rect.Left;
-            arcRect.Width = arcRect.Width;
-            arcRect.Height = arcRect.Height;
             path.AddArc(arcRect, 90, 90);　　//旋转角度从90到180
 
             path.CloseFigure();

@@ -102,10 +102,10 @@ namespace GSignatureApplication.VM
                     var list = HttpRequstHelper.GetUnSignPdfInfoList(pdfName, tenderProjectName, tenderProjectCode, pdfType);
                     if (list != null)
                     {
-                        var DataSource = new ObservableCollection<SignPdfInfo>(list);
+                        var dataSource = new ObservableCollection<SignPdfInfo>(list);
                         win.Dispatcher.Invoke(() =>
                         {
-                            win.dtlist.ItemsSource = DataSource;
+                            win.dtlist.ItemsSource = dataSource;
                         });
                     }
                     else
@@ -137,7 +137,7 @@ namespace GSignatureApplication.VM
             {
                 try
                 {
-                    LoggingService.WriteLog(string.Format("UserMgr：UserMgr1"));
+                    LoggingService.WriteLog("UserMgr：UserMgr1");
                     var win = parameter as Main;
                     if (win == null)
                         return;
